@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+
+namespace SolneNo.Web.Files.Reader
+{
+    /// <summary>
+    /// File reader configuration manager.
+    /// To register coding-only-configuration that can be re-applied by the factory each request.
+    /// Registers as singelton.
+    /// </summary>
+    public sealed class FileReaderConfigurationManager
+    {
+        private Dictionary<string, Action<IFileReaderService>> ConfigurationDictionary = new Dictionary<string, Action<IFileReaderService>>();
+
+        /// <summary>
+        /// Tries to add a new configuration under the given name.
+        /// </summary>
+        /// <param name="name">Name to associate the config with.</param>
+        /// <param name="configuration">Configuration lambda.</param>
+        public void TryAdd(string name, Action<IFileReaderService> configuration)
+        {
+            ConfigurationDictionary.TryAdd(name, configuration);
+        }
+
+        /// <summary>
+        /// Returns the configuration registered under the given name.
+        /// </summary>
+        /// <param name="name">Name of the reader setting that should be applied</param>
+        /// <returns>Configuration lambda.</returns>
+        /// <exception cref="Exception">No configuration is registered under <paramref name="name"/>.</exception>
+        public Action<IFileReaderService> Find(string name)
+        {
+            
+            if (!ConfigurationDictionary.TryGetValue(name, out var action))
+            {
+                throw new Exception("File reader configuration with name \"" + name + "\" not registered!");
+            }
+
+            return action;
+        }
+
+    }
+}
