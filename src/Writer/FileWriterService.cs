@@ -102,6 +102,8 @@ namespace SolneNo.Web.Files.Writer
             catch (Exception e)
             {
                 _logger.LogError($"Error creating file({completePath}): {e}");
+                if (File.Exists(completePath))
+                    File.Delete(completePath);
                 return null;
             }
 
