@@ -102,8 +102,7 @@ namespace SolneNo.Web.Files.Writer
             catch (Exception e)
             {
                 _logger.LogError($"Error creating file({completePath}): {e}");
-                if (File.Exists(completePath))
-                    File.Delete(completePath);
+                DeleteFile($"{guid}{extension}");
                 return null;
             }
 
