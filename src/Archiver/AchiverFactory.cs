@@ -29,14 +29,14 @@ namespace SolneNo.Web.Files.Archiver
         /// <returns>Archiver instance</returns>
         public IArchiverService Create(string name = _defaultName)
         {
-            var writer = new ArchiverService(_hostEnvironment, _loggerFactory, name);
+            var service = new ArchiverService(_hostEnvironment, _loggerFactory, name);
 
             //Don't resolve config?
-            if (name == _defaultName) return writer;
+            if (name == _defaultName) return service;
 
-            _configManager.Find(name)(writer);
+            _configManager.Find(name)(service);
 
-            return writer;
+            return service;
         }
     }
 }
