@@ -65,18 +65,15 @@ namespace SolneNo.Web.Files.Reader
                 return null;
             }
 
-            FileStream? fs;
             try
             {
-                fs = File.OpenRead(completePath);
+                return File.OpenRead(completePath);
             }
             catch (Exception e)
             {
                 _logger.LogError($"Error reading file({completePath}): {e}");
                 return null;
             }
-
-            return fs;
         }
 
         /// <summary>
