@@ -87,7 +87,7 @@ namespace SolneNo.Web.Files.Reader
 
             if (!File.Exists(completePath))
             {
-                response.StatusCode = 404;
+                response.StatusCode = StatusCodes.Status404NotFound;
                 return;
             }
 
