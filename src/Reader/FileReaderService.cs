@@ -95,10 +95,9 @@ namespace SolneNo.Web.Files.Reader
             string escapedFilenameForAspNetCoreDotNetBug = label.EncodeUTF8WithSpaces();
             response.Headers.Append("Content-Disposition", "attachment; filename=\"" + escapedFilenameForAspNetCoreDotNetBug + "\"");
 
-            var writer = response.BodyWriter;
             using (FileStream fileStream = File.OpenRead(completePath))
             {
-                await fileStream.CopyToAsync(writer.AsStream());
+                await fileStream.CopyToAsync(response.BodyWriter.AsStream());
             }
         }
     }
